@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class BoomerangController : WeaponController
+{
+    public BoomerangController()
+    {
+        speed = 8;
+        life_time = 1;
+    }
+
+    // Out for the first half of its flight, back to the player for the second.
+    protected override float Travel(float time)
+    {
+        return life_time / 2 - Mathf.Abs(life_time / 2 - time);
+    }
+}
