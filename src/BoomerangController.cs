@@ -13,4 +13,11 @@ public class BoomerangController : WeaponController
     {
         return life_time / 2 - Mathf.Abs(life_time / 2 - time);
     }
+
+    // It turns back at a wall, from where it is.
+    protected override void HitWall()
+    {
+        if (timer < life_time / 2)
+            timer = life_time - timer;
+    }
 }

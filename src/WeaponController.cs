@@ -8,9 +8,9 @@ public abstract class WeaponController : MonoBehaviour
     protected float speed = 0;
     protected float life_time = 0.25f;
     protected bool stops_at_enemy = false;
+    protected float timer;
     private Direction direction;
     private Vector3 start_position;
-    private float timer;
 
     void Awake()
     {
@@ -47,10 +47,17 @@ public abstract class WeaponController : MonoBehaviour
             if (stops_at_enemy)
                 Hide();
         }
-        else if (coll.tag == "Wall" && speed > 0)
+        else if (coll.tag == "Wall")
         {
-            Hide();
+            HitWall();
         }
+    }
+
+    // A weapon in flight stops at a wall.
+    protected virtual void HitWall()
+    {
+        if (speed > 0)
+            Hide();
     }
 
     private void Hide()

@@ -96,9 +96,11 @@ public class JobTests
         Assert.Equal(1, Inventory.GetRupees());
         Assert.True(Dungeon.player.transform.GetChild(2).GetChild((int)Direction.Right).gameObject.activeSelf);
         var boomerang = Dungeon.player.transform.GetChild(3);
-        Play("wait 15", "equip 0", "z", "wait 15", "z");
-        Assert.True(boomerang.gameObject.activeSelf);
-        Play("wait 45");
+        Play("wait 15", "up", "equip 0", "z", "wait 29");
+        float away = boomerang.position.y - Position.y;
+        Play("z", "wait 14");                                   // no second one while it is out
+        Assert.True(boomerang.position.y - Position.y < away - 1);
+        Play("wait 20");
         Assert.False(boomerang.gameObject.activeSelf);
         AssertNear(Position, boomerang.position);
         Play("equip 1", "z");
