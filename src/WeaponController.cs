@@ -4,7 +4,7 @@ using UnityEngine;
 // hides itself, back in its place, when its time is up or it stops at a wall or an enemy.
 public abstract class WeaponController : MonoBehaviour
 {
-    public float damage = 1;
+    protected float damage = 1;
     protected float speed = 0;
     protected float life_time = 0.25f;
     protected bool stops_at_enemy = false;
