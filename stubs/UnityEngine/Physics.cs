@@ -17,8 +17,9 @@ namespace UnityEngine
 
         internal bool Overlaps(BoxCollider other)
         {
+            Vector3 lo = min, hi = max, other_lo = other.min, other_hi = other.max;
             for (int i = 0; i < 3; i++)
-                if (min[i] >= other.max[i] || other.min[i] >= max[i])
+                if (lo[i] >= other_hi[i] || other_lo[i] >= hi[i])
                     return false;
             return true;
         }
@@ -76,10 +77,11 @@ namespace UnityEngine
         {
             float near = float.NegativeInfinity;
             float far = float.PositiveInfinity;
+            Vector3 box_lo = box.min, box_hi = box.max;
             distance = 0;
             for (int i = 0; i < 3; i++)
             {
-                float o = ray.origin[i], d = ray.direction[i], lo = box.min[i], hi = box.max[i];
+                float o = ray.origin[i], d = ray.direction[i], lo = box_lo[i], hi = box_hi[i];
                 if (d == 0)
                 {
                     if (o < lo || o > hi)
