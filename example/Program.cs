@@ -25,14 +25,13 @@ public static class Program
     public static string Run(string line)
     {
         var words = new List<string>(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
-        int frames = 1;
         if (words.Count == 2 && words[0] == "equip" && int.TryParse(words[1], out int slot))
             Dungeon.player.GetComponent<Inventory>().Equip(slot);
         else if (words.Count == 2 && words[0] == "wallmaster" && float.TryParse(words[1], out float hurt))
             Dungeon.player.GetComponent<PlayerController>().HitByWallMaster(hurt);
         else
         {
-            if (words.Count > 1 && int.TryParse(words[^1], out frames))
+            if (words.Count > 1 && int.TryParse(words[^1], out int frames))
                 words.RemoveAt(words.Count - 1);
             else
                 frames = 1;
