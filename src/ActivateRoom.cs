@@ -49,7 +49,7 @@ public class ActivateRoom : MonoBehaviour
     void OnTriggerEnter(Collider coll)
     {
         // Entering wakes enemies and traps, respawns those with an EnemyController, and closes
-        // every TempDoor block.
+        // every TempDoor block unless the room is already cleared.
         if (coll.gameObject.tag == "Link")
         {
             foreach (Transform child in enemies.transform)
@@ -65,7 +65,7 @@ public class ActivateRoom : MonoBehaviour
             }
             foreach (Transform child in blocks.transform)
             {
-                if (child.tag == "TempDoor")
+                if (child.tag == "TempDoor" && !rewardGiven)
                 {
                     child.gameObject.SetActive(true);
                 }

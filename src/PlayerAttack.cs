@@ -51,7 +51,7 @@ public class PlayerAttack : MonoBehaviour
         {
             UseSword(dir);
             // This is read after UseSword has run, so it reflects this frame's swing.
-            animator.SetBool("InputX", IsAvailable(sword));
+            animator.SetBool("InputX", !IsAvailable(sword));
             StartCoroutine(CoroutineUtility.DisableControl(0.5f));
         }
         else if (use_weapon)
@@ -71,7 +71,7 @@ public class PlayerAttack : MonoBehaviour
             {
                 if (inventory.GetRupees() > 0) {
                     UseArrow(dir);
-                    animator.SetBool("InputZ", IsAvailable(arrow));
+                    animator.SetBool("InputZ", !IsAvailable(arrow));
                     StartCoroutine(CoroutineUtility.DisableControl(0.2f));
                 }
             }

@@ -151,6 +151,8 @@ public class JobTests
         Play("wait 2");
         Assert.True(key.activeSelf);
         Assert.False(door.activeSelf);
+        Play("left 60", "wait 60", "right 40", "wait 60");  // a cleared room stays open
+        Assert.False(door.activeSelf);
     }
 
     [Fact]
