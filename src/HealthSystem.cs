@@ -16,7 +16,7 @@ public class HealthSystem : MonoBehaviour
     {
         max_health = value;
     }
-    public void SetInvinciblity(bool status)
+    public void SetInvincibility(bool status)
     {
         invincible = status;
     }
@@ -38,9 +38,9 @@ public class HealthSystem : MonoBehaviour
         if (current_health < 0)
             current_health = 0;
     }
-    public void Cure(float addin)
+    public void Cure(float amount)
     {
-        current_health += addin;
+        current_health += amount;
         if (current_health > max_health)
             current_health = max_health;
     }

@@ -43,10 +43,10 @@ public abstract class MovementSystem : MonoBehaviour
     }
     protected Vector3 KnockBack()
     {
-        float _ray_d = GetRayCastDistance(transform.position, knock_direction);
+        float ray_d = GetRayCastDistance(transform.position, knock_direction);
         // Ends knockback once time is used up or under 0.01 of free space remains, and clears the
         // direction.
-        if (knock_counter <= 0 || _ray_d < 0.01f)
+        if (knock_counter <= 0 || ray_d < 0.01f)
         {
             knock_counter = 0;
             knock_direction = Direction.Null;

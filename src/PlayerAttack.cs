@@ -63,7 +63,7 @@ public class PlayerAttack : MonoBehaviour
                 // Arrows cost one rupee each. In god mode GetRupees reports 99 and AddRupees(-1)
                 // is ignored, so bombs and arrows never run out.
                 if (inventory.GetBombs() > 0) {
-                    UseBoob();
+                    UseBomb();
                     StartCoroutine(CoroutineUtility.DisableControl(0.2f));
                 }
             }
@@ -128,7 +128,7 @@ public class PlayerAttack : MonoBehaviour
         }
     }
 
-    private void UseBoob()
+    private void UseBomb()
     {
         inventory.AddBomb(-1);
         Instantiate(bombPrefab, gameObject.transform.position, Quaternion.identity);

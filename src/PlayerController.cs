@@ -45,7 +45,7 @@ public class PlayerController : CharacterController
         else if (!GameControl.instance.godMode)
         {
             inventory.UnsetGodMod();
-            health_system.SetInvinciblity(false);
+            health_system.SetInvincibility(false);
         }
     }
 
