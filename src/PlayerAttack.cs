@@ -41,7 +41,7 @@ public class PlayerAttack : MonoBehaviour
 
         // Inputs are cleared rather than skipped, so nothing fires while control is disabled,
         // including during the lock set by a previous attack.
-        if (!(GameControl.instance.CanPlayerControl()))
+        if (!GameControl.instance.CanPlayerControl())
         {
             use_sword = false;
             use_weapon = false;
@@ -99,7 +99,7 @@ public class PlayerAttack : MonoBehaviour
         }
         // The beam fires only at full health and only when no beam child is still active. It can
         // fire in the same press as the swing.
-        if (IsAvailable(shooting_sword) && (health_system.IsFull()))
+        if (IsAvailable(shooting_sword) && health_system.IsFull())
         {
             AudioSource.PlayClipAtPoint(sword_beam_sound_clip, Camera.main.transform.position);
             shooting_sword.transform.GetChild((int)dir).GetComponent<ShootingSwordController>().Activate();
@@ -124,7 +124,7 @@ public class PlayerAttack : MonoBehaviour
         if (!boomerang.activeSelf)
         {
             AudioSource.PlayClipAtPoint(sword_out_sound_clip, Camera.main.transform.position);
-            boomerang.transform.GetComponent<BoomerangController>().Activate();
+            boomerang.GetComponent<BoomerangController>().Activate();
         }
     }
 
@@ -148,8 +148,7 @@ public class PlayerAttack : MonoBehaviour
         bool isActive = false;
         for (int i = 0; i < weapon.transform.childCount; i++)
         {
-            GameObject t = weapon.transform.GetChild(i).gameObject;
-            isActive |= t.gameObject.activeSelf;
+            isActive |= weapon.transform.GetChild(i).gameObject.activeSelf;
         }
         return !isActive;
     }

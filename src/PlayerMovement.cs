@@ -31,7 +31,7 @@ public class PlayerMovement : MovementSystem
         float input_x = Input.GetAxisRaw("Horizontal");
         float input_y = Input.GetAxisRaw("Vertical");
 
-        if (!(GameControl.instance.CanPlayerControl()))
+        if (!GameControl.instance.CanPlayerControl())
         {
             input_x = 0;
             input_y = 0;
